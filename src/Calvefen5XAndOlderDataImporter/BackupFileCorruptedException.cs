@@ -1,0 +1,8 @@
+using System;
+
+namespace OldDataImporter.Calvefen5XAndOlderDataImporter
+{
+	public class BackupFileCorruptedException : Exception
+	{
+	}
+}

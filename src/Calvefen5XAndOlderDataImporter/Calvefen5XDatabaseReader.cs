@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using AppSettings;
+using Database;
+using FtpTransferCore.ClientSettings;
+using FtpTransferCore.FtpComponentContract.Enums;
+using Microsoft.Win32;
+using OldDataImporter.Calvefen5XAndOlderDataImporter.DynamicQueries;
+using OldDataImporter.Calvefen5XAndOlderDataImporter.Persisters;
+using OldDataImporter.Calvefen5XAndOlderDataImporter.Persisters.Fbdb;
+using ProfileImport;
+using StringResources;
+using TransferProfiles;
+using Windows = System.Windows;
+
+namespace OldDataImporter.Calvefen5XAndOlderDataImporter
+{
+    public partial class Calvefen5XDatabaseReader
+    {
+        readonly IPersisterFactory persisterFactory;
+
+        public Calvefen5XDatabaseReader()
+        {
+            persisterFactory = FbdbFactory.GetInstance(GetAppDatabasePath());
+        }
+
+        static string GetAppDatabasePath()
+        {
+            var parentDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            return Path.Combine(parentDataDirectory, "SystemCentre.fdb");
+        }
+
+        public IEnumerable<ITransferProfile> ReadProfiles()
+        {
+            IList<ITransferProfile> allProfiles = ProfileLoader.LoadProfiles();
+            return allProfiles.Where(profile => !(profile is RecordedTransferProfile));
+        }
+
+        public GeneralAppSettings ReadGeneralAppSettings()
+        {
+            string storedProceduName = StringTable.GetText6860();
+            DataSet generalAppSettingsDataSet = ReadFromDb(storedProceduName);
+            if (!IsDataAvailable(generalAppSettingsDataSet))
+                return new GeneralAppSettings();
+
+            return GetSettingsFromADataSet(generalAppSettingsDataSet);
+        }
+
+        static GeneralAppSettings GetSettingsFromADataSet(DataSet dataset)
+        {
+            var firstRow = dataset.Tables[0].Rows[0];
+            var generalAppSettings = new GeneralAppSettings();
+            generalAppSettings.ShowPassword = Convert.ToBoolean((Int16)firstRow[AppConfig.ShowPassword] == 0);
+            generalAppSettings.OnLaunchMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8760()] == 0);
+            generalAppSettings.OnCloseMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8726()] == 0);
+            generalAppSettings.ParentFolderOfTempWorkingFolder = GetTempFolderValue(firstRow);
+            generalAppSettings.LaunchOnWindowsStart = IsLaunchOnWindowsStart();
+            return generalAppSettings;
+        }
+
+        static DataSet ReadFromDb(string storedProceduName)
+        {
+            using (DbCommand cmd = ConnectionManager.GetProviderFactory().CreateCommand())
+            {
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.CommandText = storedProceduName;
+                DataSet dataSet = ConnectionManager.FillDataSet2(cmd);
+                return dataSet;
+            }
+        }
+
+        static bool IsDataAvailable(DataSet o)
+        {
+            return o != null && o.Tables.Count > 0 && o.Tables[0].Rows != null && o.Tables[0].Rows.Count > 0;
+        }
+
+        static string GetTempFolderValue(DataRow value)
+        {
+            string temp = (string)value[AppConfig.LookupString8464()];
+            if (string.IsNullOrEmpty(temp) || temp.Equals(DbQueryList.TempFolderNode))
+                return Path.GetTempPath();
+            return temp;
+        }
+
+        static bool IsLaunchOnWindowsStart()
+        {
+            try
+            {
+                RegistryKey rkApp = Registry.CurrentUser.OpenSubKey(DbQueryList.RunPath);
+                if (rkApp != null)
+                {
+                    string autoName = Convert.ToString(rkApp.GetValue(DbQueryList.startupAppName));
+                    if (autoName.Trim().Length > 0)
+                        return true;
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// returns Window State
+        /// </summary>
+        public Windows.WindowState ReadWindowState()
+        {
+            var settingsFilePath = GetAppFolderPath();
+            try
+            {
+                if (File.Exists(settingsFilePath))
+                {
+                    var xDoc = new XmlDocument();
+                    xDoc.XmlResolver = null;
+                    xDoc.Load(settingsFilePath);
+                    XmlNodeList nodelist = xDoc.GetElementsByTagName("WindowState");
+                    XmlNode node = nodelist.Item(0);
+                    if (node != null)
+                    {
+                        String windowState = node.InnerText;
+                        if (windowState.Equals("Normal", StringComparison.InvariantCultureIgnoreCase))
+                            return Windows.WindowState.Normal;
+                        if (windowState.Equals("Minimized", StringComparison.InvariantCultureIgnoreCase))
+                            return Windows.WindowState.Minimized;
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return Windows.WindowState.Maximized;
+        }
+
+        static string GetAppFolderPath()
+        {
+            string parentDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            return Path.Combine(parentDataDirectory, "SystemCentreSettings.xml");
+        }
+
+        public GeneralConnectionSettings ReadGeneralConnectionSettings()
+        {
+            string storedProceduName = StringTable.GetText6806();
+            DataSet generalConnectionSettingDataSet = ReadFromDb(storedProceduName);
+
+            if (!IsDataAvailable(generalConnectionSettingDataSet))
+                return new GeneralConnectionSettings();
+
+            return GetConnectionSettingsFromADataSet(generalConnectionSettingDataSet);
+        }
+
+        static GeneralConnectionSettings GetConnectionSettingsFromADataSet(DataSet dataset)
+        {
+            DataRow firstRow = dataset.Tables[0].Rows[0];
+            var generalConnectionSetting = new GeneralConnectionSettings();
+            generalConnectionSetting.NoOfTransferChannels = (NumberOfTransferChannels)(short)firstRow[AppConfig.LookupString8488()];
+            generalConnectionSetting.ServerResponseTimeout = (int)(firstRow[AppConfig.LookupString8514()]) / 60;
+            generalConnectionSetting.RetryCount = Convert.ToInt16((int)firstRow[AppConfig.LookupString8544()]);
+            generalConnectionSetting.RetryDelay = Convert.ToInt16((int)firstRow[AppConfig.LookupString8572()]);
+            generalConnectionSetting.IsKeepAliveEnabled = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8596()] == 0);
+            generalConnectionSetting.KeepAliveInterval = (int)firstRow[AppConfig.LookupString8632()];
+            generalConnectionSetting.KeepAliveCommand = GetKeepAliveCommand(firstRow);
+            return generalConnectionSetting;
+        }
+
+        static KeepAliveCommands GetKeepAliveCommand(DataRow value)
+        {
+            var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)value[AppConfig.LookupString8670()];
+            var keepAvaliveDefCommand = keepAliveCommandInCALVEFEN5X == KeepAliveCommandInCALVEFEN5X.Default ? KeepAliveCommands.STAT : KeepAliveCommands.NOOP;
+            return keepAvaliveDefCommand;
+        }
+
+        public TransferModeSettings GetTransferModeSettings()
+        {
+            string storedProceduName = StringTable.GetText6748();
+            DataSet transferModeDataSet = ReadFromDb(storedProceduName);
+
+            if (!IsDataAvailable(transferModeDataSet))
+                return new TransferModeSettings();
+
+            return GetTransferModeSettingsFromADataSet(transferModeDataSet);
+        }
+
+        static TransferModes GetTransferMode(DataRow value)
+        {
+            TransferModeFlag transferModeInCALVEFEN5X = (TransferModeFlag)(int)value[AppConfig.LookupTransferModeColumn()];
+            if (transferModeInCALVEFEN5X == TransferModeFlag.Binary)
+                return TransferModes.Binary;
+            if (transferModeInCALVEFEN5X == TransferModeFlag.Pattern)
+                return TransferModes.ColumnLoad;
+            return TransferModes.Ascii;
+        }
+
+        static List<string> GetFileExtensionsToTransferInAscii(DataSet dataset)
+        {
+            var fileExtensionsToTransferInAscii = new List<string>();
+            foreach (DataRow dr in dataset.Tables[0].Rows)
+            {
+                string recordType = (string)dr[AppConfig.LookupString8706()];
+                if (!string.IsNullOrEmpty(recordType))
+                {
+                    fileExtensionsToTransferInAscii.Add(recordType);
+                }
+            }
+            return fileExtensionsToTransferInAscii;
+        }
+
+        static TransferModeSettings GetTransferModeSettingsFromADataSet(DataSet dataset)
+        {
+            DataRow firstRow = dataset.Tables[0].Rows[0];
+            var transferModeSetting = new TransferModeSettings
+            {
+                TransferMode = GetTransferMode(firstRow),
+            };
+
+            if (transferModeSetting.TransferMode == TransferModes.Ascii)
+                transferModeSetting.FileExtensionsToTransferInAscii = GetFileExtensionsToTransferInAscii(dataset);
+
+            return transferModeSetting;
+        }
+
+        public void Dispose()
+        {
+            if (persisterFactory != null)
+            {
+                persisterFactory.Dispose();
+            }
+        }
+    }
+}
