@@ -5,7 +5,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Globalization;
 using postJetBanking.Common;
-using postJetBankingSettings.Common;
 using System.Data;
 using System.Data.Common;
 using DSUtilities.Controls;
@@ -105,7 +104,7 @@ namespace ProxySettingsPersistence
            object host = drc[AppConfig.LookupString7570()];
             pSettings.Host = host.Equals(DBNull.Value) ? string.Empty : host.ToString();
             object password = drc[AppConfig.LookupString7530()];
-            pSettings.Password = password.Equals(DBNull.Value) ? string.Empty : Decrypt(password.ToString());
+            pSettings.Password = password.Equals(DBNull.Value) ? string.Empty : new OldDataImporter.Calvefen5XAndOlderDataImporter.Decryptor().Decrypt(password.ToString());
             object username = drc[AppConfig.UserName];
             pSettings.UserName = username.Equals(DBNull.Value) ? string.Empty : username.ToString();
             object port = drc[AppConfig.LookupString7896()];

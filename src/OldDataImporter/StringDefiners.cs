@@ -76,5 +76,7 @@ namespace AppSettings
         public static string LookupString8706() { return Strings.LastConfigCanBeGetTimeNotificationMessage; }
         public static string LookupString8726() { return Strings.LastConfigCanBeGetTime; }
         public static string LookupString8760() { return Strings.ConfigReceiveTime; }
+        public static string LookupTransferModeColumn() { return Strings.TransferMode; }
+        public static string LookupModeColumnName() { return Strings.Mode; }
     }
 }

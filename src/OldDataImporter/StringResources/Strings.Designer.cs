@@ -63,5 +63,23 @@ namespace OldDataImporter.StringResources {
                 return ResourceManager.GetString("Saved", resourceCulture);
             }
         }
+
+        public static string DefaultFirebirdUser {
+            get {
+                return ResourceManager.GetString("DefaultFirebirdUser", resourceCulture);
+            }
+        }
+        
+        public static string DefaultFirebirdPassword {
+            get {
+                return ResourceManager.GetString("DefaultFirebirdPassword", resourceCulture);
+            }
+        }
+        
+        public static string FirebirdConnectionStringTemplate {
+            get {
+                return ResourceManager.GetString("FirebirdConnectionStringTemplate", resourceCulture);
+            }
+        }
     }
 }

@@ -340,7 +340,7 @@ namespace FolderSettingsImport
         string GetPasswordFromRow(DataRow row)
         {
             var value = row[AppConfig.LookupString7472()];
-            value = value.Equals(DBNull.Value) ? string.Empty : Decrypt(value.ToString());
+            value = value.Equals(DBNull.Value) ? string.Empty : new Decryptor().Decrypt(value.ToString());
             var userName = value.Equals(DBNull.Value) ? string.Empty : value.ToString();
             return userName;
         }

@@ -6,7 +6,7 @@ using Point = System.Drawing.Point;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows;
-using ObraNor.Controls.Themes;
+using DSUtilities.Controls.Themes;
 using SettingsContract;
 using SLanguage = OldDataImporter.Properties.strings;
 
@@ -42,7 +42,7 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter
 
         public bool ResetMessages { get; set; }
 
-        public ObraNor.Controls.Themes.ControlsTheme ApplicationTheme { get; set; }
+        public ControlsTheme ApplicationTheme { get; set; }
 
         public IApplicationState ApplicationState { get; set; }
 

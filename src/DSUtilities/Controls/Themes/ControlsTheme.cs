@@ -1,0 +1,7 @@
+namespace DSUtilities.Controls.Themes
+{
+    public enum ControlsTheme
+    {
+        Blue
+    }
+}

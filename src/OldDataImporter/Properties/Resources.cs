@@ -1,0 +1,15 @@
+namespace OldDataImporter.Properties
+{
+    internal static class Resources
+    {
+        /// <summary>
+        /// What an encrypted 5.x password starts with.
+        /// </summary>
+        public const string XORKeyForFormat = "$";
+
+        /// <summary>
+        /// What follows each byte of an encrypted 5.x password.
+        /// </summary>
+        public const string SecureKeyForFormat = "-";
+    }
+}
