@@ -5,6 +5,7 @@ using OldDataImporter.Fml1XAndOlderDataImporter.Settings;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 
 using TransferProfiles;
@@ -58,8 +59,28 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter
 				return typeof(List<OldDataImporter.Fml1XAndOlderDataImporter.Profile.TransferProfile>);
 			}
 
-			return Type.GetType($"{typeName}, {assemblyName}");
+			Type frameworkType = Type.GetType($"{typeName}, {assemblyName}");
+			if (frameworkType != null && ExpectedFrameworkTypes.Contains(frameworkType.FullName))
+			{
+				return frameworkType;
+			}
+
+			throw new SerializationException($"The type '{typeName}' of assembly '{assemblyName}' is not one that FML 1.x saved.");
 		}
+
+		/// <summary>
+		/// The framework types that FML 1.x's settings hold: the profile sequence, the dialog size and the window state.
+		/// </summary>
+		private static readonly string[] ExpectedFrameworkTypes =
+		{
+			typeof(Dictionary<string, int>).FullName,
+			typeof(KeyValuePair<string, int>).FullName,
+			EqualityComparer<string>.Default.GetType().FullName,
+			typeof(System.Drawing.Size).FullName,
+			typeof(System.Drawing.Point).FullName,
+			typeof(System.Windows.Forms.FormWindowState).FullName,
+			"System.Windows.WindowState",
+		};
 
 		private static Type DetermineReturnTypeFromNamespace(string typeName)
 		{
