@@ -141,5 +141,19 @@ namespace OldDataImporter.Tests
 
             Assert.Equal((expectedSslMode, expectedMode, expectedProtocol), (connection.SslMode, connection.Mode, connection.Protocol));
         }
+
+        [Fact]
+        public void FtpProxySettingClone_KeepsEnabledAndAutoDetect()
+        {
+            var clone = (FtpProxySetting)new FtpProxySetting { Enabled = true, AutoDetect = true }.Clone();
+
+            Assert.Equal((true, true), (clone.Enabled, clone.AutoDetect));
+        }
+
+        [Fact]
+        public void GetProfile_StreamOfATypeThatFml1XNeverSaved_IsRefused()
+        {
+            Assert.Throws<SerializationException>(() => new Fml1XImporter().GetProfile(WriteAsFml1X(new Version(1, 2))));
+        }
     }
 }

@@ -235,7 +235,8 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter.Settings
                                  Mode = this.Mode,
                                  RetryCount = this.RetryCount,
                                  RetryInterval = this.RetryInterval,
-                                 SslType = this.SslType
+                                 SslType = this.SslType,
+                                 KeepAliveTime = this.KeepAliveTime
                              };
 
             if (ProxySetting != null)

@@ -58,7 +58,7 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter.Settings
                 return true;
             }
 
-            return Object.Equals(other.Host, Host) && other.Port == Port && other.AuthenticationRequired.Equals(AuthenticationRequired) && Object.Equals(other.UserName, UserName) && Object.Equals(other.Password, Password) && Object.Equals(other.ProxyProtocol, ProxyProtocol);
+            return Object.Equals(other.Host, Host) && other.Port == Port && other.AuthenticationRequired.Equals(AuthenticationRequired) && Object.Equals(other.UserName, UserName) && Object.Equals(other.Password, Password) && Object.Equals(other.ProxyProtocol, ProxyProtocol) && other.Enabled == Enabled && other.AutoDetect == AutoDetect;
         }
 
         public override int GetHashCode()
@@ -94,7 +94,9 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter.Settings
                            AuthenticationRequired = this.AuthenticationRequired,
                            UserName = this.UserName,
                            Password = this.Password,
-                           ProxyProtocol = this.ProxyProtocol
+                           ProxyProtocol = this.ProxyProtocol,
+                           Enabled = this.Enabled,
+                           AutoDetect = this.AutoDetect
                        };
         }
     }
