@@ -72,7 +72,7 @@ INSERT INTO AUTOMATED_SETTINGS VALUES (3, 147, 5, '/data/sent', NULL);
             Assert.Equal("/pub", ftp.CurrentWorkingDirectory);
             var connection = ftp.FtpConnectionSettings;
             Assert.Equal(("ftp.example.org", 2121, "me", "secret"), (connection.Host, connection.Port, connection.UserName, connection.Password));
-            Assert.Equal((SslMode.None, FtpMode.Passive, TransferProtocol.Sftp, false),
+            Assert.Equal((SslMode.None, FtpMode.Active, TransferProtocol.Sftp, false),
                 (connection.SslMode, connection.Mode, connection.Protocol, connection.UseAnonymousCredential));
             var proxy = Assert.IsType<ProxySettings>(connection.ProxySetting);
             Assert.Equal(("proxy.example.org", 8080, "proxyuser", "proxypass", true),
@@ -101,7 +101,7 @@ INSERT INTO CLIENT_SETTINGS VALUES (11, 1, 2, 1, '/', 'ftp.example.org', 'anonym
 
             var connection = Assert.IsType<FtpClientSettings>(profile.RightFileManagerSettings).FtpConnectionSettings;
             Assert.Equal((true, "", ""), (connection.UseAnonymousCredential, connection.UserName, connection.Password));
-            Assert.Equal((SslMode.SslV3, FtpMode.Active, TransferProtocol.Ftp), (connection.SslMode, connection.Mode, connection.Protocol));
+            Assert.Equal((SslMode.SslV3, FtpMode.Passive, TransferProtocol.Ftp), (connection.SslMode, connection.Mode, connection.Protocol));
             Assert.Null(profile.LeftFileManagerSettings);
         }
 

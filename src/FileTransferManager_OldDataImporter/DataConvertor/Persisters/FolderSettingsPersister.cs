@@ -389,10 +389,10 @@ namespace FolderSettingsImport
             switch (result)
             {
                 case (int)FtpMode.Active:
-                    return FtpMode.Passive;
+                    return FtpMode.Active;
 
                 case (int)FtpMode.Passive:
-                    return FtpMode.Active;
+                    return FtpMode.Passive;
 
                 default:
                     // Default value...
