@@ -80,7 +80,7 @@ namespace OldDataImporter.Tests
         }
 
         [Fact]
-        public void LoadSettings_ActionsOtherThanTheThreeNamed_ClearTheThreeFlags()
+        public void LoadSettings_TheActionOtherThanTheThreeNamed_SetsTheThreeFlags()
         {
             var failed = LegacyProfile(ReportSaveLocation.LocalDrive, SaveReportAction.SaveTransferReportWhenTransferFailed);
             var withErrors = LegacyProfile(ReportSaveLocation.LocalDrive, SaveReportAction.SaveTransferReportWhenTransferCompletedWithErrors);
@@ -88,9 +88,9 @@ namespace OldDataImporter.Tests
             TransferReportSettingsImporter.LoadSettings(failed);
             TransferReportSettingsImporter.LoadSettings(withErrors);
 
-            var cleared = failed.TransferReportSettingsNew;
-            Assert.Equal((false, false, false),
-                (cleared.IsToSaveReportWhenNoFilesToTransfer, cleared.IsToSaveReportWhenTransferFailedToStart, cleared.IsToSaveReportWhenTransferManuallyStopped));
+            var set = failed.TransferReportSettingsNew;
+            Assert.Equal((true, true, true),
+                (set.IsToSaveReportWhenNoFilesToTransfer, set.IsToSaveReportWhenTransferFailedToStart, set.IsToSaveReportWhenTransferManuallyStopped));
             var kept = withErrors.TransferReportSettingsNew;
             Assert.Equal((true, true, true),
                 (kept.IsToSaveReportWhenNoFilesToTransfer, kept.IsToSaveReportWhenTransferFailedToStart, kept.IsToSaveReportWhenTransferManuallyStopped));

@@ -55,9 +55,9 @@ namespace OldDataImporter.Calvefen6XDataImporter
                 atp.TransferReportSettings.SaveReportAction == SaveReportAction.SaveTransferReportWhenTransferCompletedWithErrors)
                 return;
 
-            atp.TransferReportSettingsNew.IsToSaveReportWhenNoFilesToTransfer = false;
-            atp.TransferReportSettingsNew.IsToSaveReportWhenTransferFailedToStart = false;
-            atp.TransferReportSettingsNew.IsToSaveReportWhenTransferManuallyStopped = false;
+            atp.TransferReportSettingsNew.IsToSaveReportWhenNoFilesToTransfer = true;
+            atp.TransferReportSettingsNew.IsToSaveReportWhenTransferFailedToStart = true;
+            atp.TransferReportSettingsNew.IsToSaveReportWhenTransferManuallyStopped = true;
         }
 
         private static void LoadLocalDriveSettings(IAutomatedTransferProfile o)
