@@ -108,7 +108,7 @@ namespace ProxySettingsPersistence
             object username = drc[AppConfig.UserName];
             pSettings.UserName = username.Equals(DBNull.Value) ? string.Empty : username.ToString();
             object port = drc[AppConfig.LookupString7896()];
-            pSettings.Port = Convert.ToInt16(port.Equals(DBNull.Value) ? 0 : port, CultureInfo.InvariantCulture);
+            pSettings.Port = Convert.ToInt32(port.Equals(DBNull.Value) ? 0 : port, CultureInfo.InvariantCulture);
             
             
 
@@ -175,7 +175,7 @@ namespace ProxySettingsPersistence
         private static byte[] ToByteArray(string password)
         {
             int i = 0;
-            password = password.Replace(Resources.SETTINGS_SPACE_DELIMITER, "");
+            password = password.Replace("$", "");
             var r = password.Split(Convert.ToChar(Resources.SETTINGS_SPACE_DELIMITER));
             byte[] transferArray = new Byte[r.Length - 1];
             foreach (string s in r.TakeWhile(s => !string.IsNullOrEmpty(s)))

@@ -81,7 +81,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         static string GetTempFolderValue(DataRow value)
         {
-            string temp = (string)value[AppConfig.LookupString8464()];
+            string temp = value[AppConfig.LookupString8464()] as string;
             if (string.IsNullOrEmpty(temp) || temp.Equals(DbQueryList.TempFolderNode))
                 return Path.GetTempPath();
             return temp;
@@ -91,12 +91,14 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
         {
             try
             {
-                RegistryKey rkApp = Registry.CurrentUser.OpenSubKey(DbQueryList.RunPath);
-                if (rkApp != null)
+                using (RegistryKey rkApp = Registry.CurrentUser.OpenSubKey(DbQueryList.RunPath))
                 {
-                    string autoName = Convert.ToString(rkApp.GetValue(DbQueryList.startupAppName));
-                    if (autoName.Trim().Length > 0)
-                        return true;
+                    if (rkApp != null)
+                    {
+                        string autoName = Convert.ToString(rkApp.GetValue(DbQueryList.startupAppName));
+                        if (autoName.Trim().Length > 0)
+                            return true;
+                    }
                 }
             }
             catch

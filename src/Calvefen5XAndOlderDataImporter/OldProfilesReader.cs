@@ -29,9 +29,15 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 			if (Restore(fileNameToRestore, tempBackupFileName))
 			{
 				IPersisterFactory oldPersisterFactory = FbdbFactory.GetInstance(tempBackupFileName);
-				IList<ITransferProfile> result = ProfileLoader.LoadProfiles();
-				oldPersisterFactory.Dispose();
-				return result;
+				try
+				{
+					IList<ITransferProfile> result = ProfileLoader.LoadProfiles();
+					return result;
+				}
+				finally
+				{
+					oldPersisterFactory.Dispose();
+				}
 			}
 
 			return new List<ITransferProfile>();
@@ -54,7 +60,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 			}
 			catch (FbException ex)
 			{
-				throw new BackupFileCorruptedException();
+				throw new BackupFileCorruptedException(ex);
 			}
 
 			return true;

@@ -50,7 +50,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter.Persisters.Fbdb
         protected ConnectionNotOpenedException(SerializationInfo serializationInfo, StreamingContext streamingContext)
             : base(serializationInfo, streamingContext)
         {
-            this._message = Strings.ConnectionIsNotOpened;
+            this._message = serializationInfo.GetString("Message") ?? Strings.ConnectionIsNotOpened;
         }
 
         #endregion
