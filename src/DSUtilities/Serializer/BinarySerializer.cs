@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Formats.Nrbf;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
 
 namespace DSUtilities.Serializer
@@ -137,7 +138,16 @@ namespace DSUtilities.Serializer
                     throw new SerializationException($"The type '{type}' has no serialization constructor.");
                 }
 
-                obj = constructor.Invoke(new object[] { info, Context });
+                try
+                {
+                    obj = constructor.Invoke(new object[] { info, Context });
+                }
+                catch (TargetInvocationException e)
+                {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    throw;
+                }
+
                 _objects[record.Id] = obj;
             }
             else
