@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 using System.Security.Cryptography;
 using System.Globalization;
-using postJetBanking.Common;
+using OldDataImporter.Properties;
 using System.Data;
 using System.Data.Common;
 using DSUtilities.Controls;

@@ -11,5 +11,10 @@ namespace OldDataImporter.Properties
         /// What follows each byte of an encrypted 5.x password.
         /// </summary>
         public const string SecureKeyForFormat = "-";
+
+        /// <summary>
+        /// What follows each byte of an encrypted 5.x proxy password.
+        /// </summary>
+        public const string SETTINGS_SPACE_DELIMITER = "-";
     }
 }
