@@ -18,7 +18,7 @@ namespace Database
         /// </summary>
         /// <param name="dbCommand">DbCommand</param>
         /// <returns>The number of rows affected if known; -1 otherwise.</returns>
-        internal static int ExecuteNonQuery2(DbCommand dbCommand)
+        internal static int ExecuteNonQuery(DbCommand dbCommand)
         {
             checkIsOpenedOrNot();
             return _EmbeddedDao.ExecuteNonQuery(dbCommand);
@@ -27,7 +27,7 @@ namespace Database
         /// <summary>
         /// Returns a DataSet filled with the dbCommand.
         /// </summary>
-        internal static DataSet FillDataSet2(DbCommand dbCommand)
+        internal static DataSet FillDataSet(DbCommand dbCommand)
         {
             checkIsOpenedOrNot();
             return _EmbeddedDao.FillDataSet(dbCommand);

@@ -96,7 +96,7 @@ namespace FolderSettingsImport
             }
 
             var excludedItems = (from DataRow exclusionRow in dataSet.Tables[0].Rows
-                                 let item = (string)exclusionRow[AppConfig.LookupString7854()]
+                                 let item = (string)exclusionRow[AppConfig.LookupNameColumn()]
                                  select item);
             exclusions.AddRange(excludedItems);
             return exclusions;
@@ -112,11 +112,11 @@ namespace FolderSettingsImport
             using (var command = ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 command.CommandType = CommandType.StoredProcedure;
-                command.CommandText = StringTable.GetText5868();
+                command.CommandText = StringTable.GetExcludedItemsProcedure();
 
                 command.Parameters.AddRange(CreateParametersArrayFromClientSettingsId(clientSettingsId));
 
-                return ConnectionManager.FillDataSet2(command);
+                return ConnectionManager.FillDataSet(command);
             }
         }
 
@@ -129,9 +129,9 @@ namespace FolderSettingsImport
         {
             var parameters = new[]
             {
-                ConnectionManager.CreateValueParameter(AppConfig.LookupString7600(), DbType.Int64, clientSettingsId),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7854(), DbType.String, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7644(), DbType.Int16, ParameterDirection.Output)
+                ConnectionManager.CreateValueParameter(AppConfig.LookupClientSettingsIdColumn(), DbType.Int64, clientSettingsId),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupNameColumn(), DbType.String, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupItemTypeColumn(), DbType.Int16, ParameterDirection.Output)
             };
             return parameters;
         }
@@ -147,11 +147,11 @@ namespace FolderSettingsImport
             DbCommand sqlCommand)
         {
             sqlCommand.CommandType = CommandType.StoredProcedure;
-            sqlCommand.CommandText = StringTable.GetText6052();
+            sqlCommand.CommandText = StringTable.GetClientSettingsProcedure();
             sqlCommand.Parameters.AddRange(CreateParametersArrayFromClientId(clientId, location));
             sqlCommand.Parameters.AddRange(CreateOutputSqlParameterFields());
 
-            var dataSet = ConnectionManager.FillDataSet2(sqlCommand);
+            var dataSet = ConnectionManager.FillDataSet(sqlCommand);
             return dataSet;
         }
 
@@ -165,11 +165,11 @@ namespace FolderSettingsImport
         {
             var parameters = new[]
             {
-                ConnectionManager.CreateValueParameter(AppConfig.LookupString7908(), DbType.Int64, clientId),
-                ConnectionManager.CreateValueParameter(AppConfig.LookupString7446(), DbType.Int16, location),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7600(), DbType.Int64, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7854(), DbType.String, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7412(), DbType.Int16, ParameterDirection.Output)
+                ConnectionManager.CreateValueParameter(AppConfig.LookupProfileIdColumn(), DbType.Int64, clientId),
+                ConnectionManager.CreateValueParameter(AppConfig.LookupLocationColumn(), DbType.Int16, location),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupClientSettingsIdColumn(), DbType.Int64, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupNameColumn(), DbType.String, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupFolderTypeColumn(), DbType.Int16, ParameterDirection.Output)
             };
             return parameters;
         }
@@ -179,12 +179,12 @@ namespace FolderSettingsImport
             var parameters = new[]
             {
                 ConnectionManager.CreateOutputParameter(AppConfig.Host, DbType.String, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7500(), DbType.String, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7472(), DbType.String, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7896(), DbType.Int32, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupFtpUserNameColumn(), DbType.String, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupFtpPasswordColumn(), DbType.String, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupPortColumn(), DbType.Int32, ParameterDirection.Output),
                 ConnectionManager.CreateOutputParameter(AppConfig.LookupModeColumnName(), DbType.Int32, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7960(), DbType.Int32, ParameterDirection.Output),
-                ConnectionManager.CreateOutputParameter(AppConfig.LookupString7980(), DbType.Int32, ParameterDirection.Output)
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupProtocolColumn(), DbType.Int32, ParameterDirection.Output),
+                ConnectionManager.CreateOutputParameter(AppConfig.LookupSslModeColumn(), DbType.Int32, ParameterDirection.Output)
             };
             return parameters;
         }
@@ -257,7 +257,7 @@ namespace FolderSettingsImport
         /// <returns>The well-formatted working directory or empty string otherwise.</returns>
         private static string GetWorkingDirectoryFromRow(DataRow row)
         {
-            var workingDirectory = row[AppConfig.LookupString7854()];
+            var workingDirectory = row[AppConfig.LookupNameColumn()];
             return !workingDirectory.Equals(DBNull.Value)
                 ? workingDirectory.ToString()
                 : string.Empty;
@@ -272,7 +272,7 @@ namespace FolderSettingsImport
         {
             int transferProtocolValue;
             transferProtocolValue = int.TryParse(
-                row[AppConfig.LookupString7412()].ToString(), out transferProtocolValue)
+                row[AppConfig.LookupFolderTypeColumn()].ToString(), out transferProtocolValue)
                 ? transferProtocolValue
                 : -1;
             return (FolderType)transferProtocolValue;
@@ -286,7 +286,7 @@ namespace FolderSettingsImport
         private static int GetProtocolFromRow(DataRow row)
         {
             int transferProtocolValue;
-            if (!int.TryParse(row[AppConfig.LookupString7960()].ToString(), out transferProtocolValue))
+            if (!int.TryParse(row[AppConfig.LookupProtocolColumn()].ToString(), out transferProtocolValue))
             {
                 transferProtocolValue = -1;
             }
@@ -316,7 +316,7 @@ namespace FolderSettingsImport
         {
             int port;
             port = int.TryParse(
-                row[AppConfig.LookupString7896()].ToString(), out port) ? port : -1;
+                row[AppConfig.LookupPortColumn()].ToString(), out port) ? port : -1;
             return port;
         }
 
@@ -327,7 +327,7 @@ namespace FolderSettingsImport
         /// <returns>The client's user name or empty string otherwise</returns>
         private static string GetUserNameFromRow(DataRow row)
         {
-            var userName = row[AppConfig.LookupString7500()];
+            var userName = row[AppConfig.LookupFtpUserNameColumn()];
             var result = userName.Equals(DBNull.Value) ? string.Empty : userName.ToString();
             return result;
         }
@@ -339,7 +339,7 @@ namespace FolderSettingsImport
         /// <returns>The client's decrypted password or empty string otherwise</returns>
         string GetPasswordFromRow(DataRow row)
         {
-            var value = row[AppConfig.LookupString7472()];
+            var value = row[AppConfig.LookupFtpPasswordColumn()];
             value = value.Equals(DBNull.Value) ? string.Empty : new Decryptor().Decrypt(value.ToString());
             var userName = value.Equals(DBNull.Value) ? string.Empty : value.ToString();
             return userName;
@@ -354,7 +354,7 @@ namespace FolderSettingsImport
         {
             int sslModeValue;
             sslModeValue = int.TryParse(
-                dataRow[AppConfig.LookupString7980()].ToString(), out sslModeValue)
+                dataRow[AppConfig.LookupSslModeColumn()].ToString(), out sslModeValue)
                 ? sslModeValue
                 : -1;
             var result = sslModeValue;
@@ -481,7 +481,7 @@ namespace FolderSettingsImport
         {
             int clientSettingsId;
             clientSettingsId = int.TryParse(
-                row[AppConfig.LookupString7600()].ToString(), out clientSettingsId)
+                row[AppConfig.LookupClientSettingsIdColumn()].ToString(), out clientSettingsId)
                 ? clientSettingsId
                 : -1;
             return clientSettingsId;

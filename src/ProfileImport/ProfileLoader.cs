@@ -23,8 +23,8 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText5706();
-                DataSet dataSet = Database.ConnectionManager.FillDataSet2(dbCommand);
+                dbCommand.CommandText = StringResources.StringTable.GetProfilesProcedure();
+                DataSet dataSet = Database.ConnectionManager.FillDataSet(dbCommand);
                 if (!HasRows(dataSet))
                 {
                     return list;
@@ -47,17 +47,17 @@ namespace ProfileImport
         private static Calvefen5XAndOlderDataImporter.GeneralProfileDetails ReadGeneralProfileDetails(DataRow row)
         {
             Calvefen5XAndOlderDataImporter.GeneralProfileDetails generalProfileDetails = new Calvefen5XAndOlderDataImporter.GeneralProfileDetails();
-            long profileId = (long)row[AppSettings.AppConfig.LookupString7908()];
+            long profileId = (long)row[AppSettings.AppConfig.LookupProfileIdColumn()];
             generalProfileDetails.ProfileId = Convert.ToInt32(profileId);
             generalProfileDetails.ProfileType = ReadProfileType(row);
-            object name = row[AppSettings.AppConfig.LookupString7854()];
+            object name = row[AppSettings.AppConfig.LookupNameColumn()];
             generalProfileDetails.Name = (name.Equals(DBNull.Value) ? string.Empty : name.ToString());
             return generalProfileDetails;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Calvefen5XAndOlderDataImporter.ProfileType ReadProfileType(DataRow profileRow)
         {
-            short storedType = (short)profileRow[AppSettings.AppConfig.LookupString7932()];
+            short storedType = (short)profileRow[AppSettings.AppConfig.LookupProfileTypeColumn()];
             short profileType = storedType;
             switch (profileType)
             {
@@ -118,28 +118,28 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText6258();
+                dbCommand.CommandText = StringResources.StringTable.GetAutomatedSettingsProcedure();
                 dbCommand.Parameters.AddRange(CreateAutomatedTransferSettingsParameters(profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Array CreateAutomatedTransferSettingsParameters(int profileId)
         {
             DbParameter[] parameters = new DbParameter[6];
-            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId);
-            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString8060(), DbType.Int32, ParameterDirection.Output);
-            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7156(), DbType.Int32, ParameterDirection.Output);
-            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7122(), DbType.Int32, ParameterDirection.Output);
-            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7832(), DbType.String, ParameterDirection.Output);
-            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7808(), DbType.String, ParameterDirection.Output);
+            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId);
+            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupRuleFlagsColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupTransferSettingsColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupConflictResolutionColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupLeftMoveLocationColumn(), DbType.String, ParameterDirection.Output);
+            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupRightMoveLocationColumn(), DbType.String, ParameterDirection.Output);
             return parameters;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static AutomatedTransferSettings ReadAutomatedTransferSettings(DataRow row)
         {
             AutomatedTransferSettings automatedTransferSettings = new AutomatedTransferSettings();
-            ProfileLoader.AutomatedRuleFlags storedFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupString8060()];
+            ProfileLoader.AutomatedRuleFlags storedFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
             ProfileLoader.AutomatedRuleFlags ruleFlags = storedFlags;
             switch (ruleFlags)
             {
@@ -175,7 +175,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ApplyTransferRuleFlags(IAutomatedTransferSettings automatedTransferSettings, DataRow row)
         {
-            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupString8060()];
+            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
             if (ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.LeftToRight) && ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.RightToLeft))
             {
                 automatedTransferSettings.TransferRule = TransferRule.Both;
@@ -200,11 +200,11 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ApplyLeftActionAfterTransfer(IAutomatedTransferSettings automatedTransferSettings, DataRow row)
         {
-            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupString8060()];
+            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
             if (ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.MoveAfterTransferFromLeft))
             {
                 automatedTransferSettings.ActionAfterTransferFromLeft = ActionAfterTransfer.Move;
-                automatedTransferSettings.LeftMoveLocation = (string)row[AppSettings.AppConfig.LookupString7832()];
+                automatedTransferSettings.LeftMoveLocation = (string)row[AppSettings.AppConfig.LookupLeftMoveLocationColumn()];
             }
             else if (ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.DeleteAfterTransferFromLeft))
             {
@@ -214,11 +214,11 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ApplyRightActionAfterTransfer(IAutomatedTransferSettings automatedTransferSettings, DataRow row)
         {
-            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupString8060()];
+            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
             if (ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.MoveAfterTransferFromRight))
             {
                 automatedTransferSettings.ActionAfterTransferFromRight = ActionAfterTransfer.Move;
-                automatedTransferSettings.RightMoveLocation = (string)row[AppSettings.AppConfig.LookupString7808()];
+                automatedTransferSettings.RightMoveLocation = (string)row[AppSettings.AppConfig.LookupRightMoveLocationColumn()];
             }
             else if (ruleFlags.HasFlag(ProfileLoader.AutomatedRuleFlags.DeleteAfterTransferFromRight))
             {
@@ -228,7 +228,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FtpTransferCore.TransferRequest.FileConflictResolution ReadFileConflictResolution(DataRow row)
         {
-            ProfileLoader.ConflictFlags storedFlags = (ProfileLoader.ConflictFlags)row[AppSettings.AppConfig.LookupString7122()];
+            ProfileLoader.ConflictFlags storedFlags = (ProfileLoader.ConflictFlags)row[AppSettings.AppConfig.LookupConflictResolutionColumn()];
             ProfileLoader.ConflictFlags conflictFlags = storedFlags;
             switch (conflictFlags)
             {
@@ -278,19 +278,19 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText6002();
+                dbCommand.CommandText = StringResources.StringTable.GetFileTypeFilterProcedure();
                 dbCommand.Parameters.AddRange(CreateFileTypeFilterParameters(profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Array CreateFileTypeFilterParameters(int profileId)
         {
             DbParameter[] parameters = new DbParameter[4];
-            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId);
-            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7304(), DbType.Int32, ParameterDirection.Output);
-            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7260(), DbType.String, ParameterDirection.Output);
-            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7226(), DbType.Int16, ParameterDirection.Output);
+            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId);
+            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupSelectionTypeColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupExtensionColumn(), DbType.String, ParameterDirection.Output);
+            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupIsDisabledColumn(), DbType.Int16, ParameterDirection.Output);
             return parameters;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -301,7 +301,7 @@ namespace ProfileImport
             {
                 if (IsFilterEnabled(row))
                 {
-                    string extension = (string)row[AppSettings.AppConfig.LookupString7260()];
+                    string extension = (string)row[AppSettings.AppConfig.LookupExtensionColumn()];
                     if (ReadSelectionType(row) == SelectionType.Include)
                     {
                         fileTypeFilterSettings.IncludedExtensions.Add(extension);
@@ -318,12 +318,12 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsFilterEnabled(DataRow row)
         {
-            return (short)row[AppSettings.AppConfig.LookupString7226()] != 1;
+            return (short)row[AppSettings.AppConfig.LookupIsDisabledColumn()] != 1;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static SelectionType ReadSelectionType(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupString7304()];
+            int storedValue = (int)row[AppSettings.AppConfig.LookupSelectionTypeColumn()];
             int selectionType = storedValue;
             switch (selectionType)
             {
@@ -356,29 +356,29 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText5962();
+                dbCommand.CommandText = StringResources.StringTable.GetFileSizeFilterProcedure();
                 dbCommand.Parameters.AddRange(CreateFileSizeFilterParameters(profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DbParameter[] CreateFileSizeFilterParameters(int profileId)
         {
             DbParameter[] parameters = new DbParameter[6];
-            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId);
-            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7304(), DbType.Int32, ParameterDirection.Output);
-            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7100(), DbType.Int16, ParameterDirection.Output);
-            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7774(), DbType.Int64, ParameterDirection.Output);
-            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7752(), DbType.Int64, ParameterDirection.Output);
-            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7226(), DbType.Int16, ParameterDirection.Output);
+            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId);
+            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupSelectionTypeColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupFilterModeColumn(), DbType.Int16, ParameterDirection.Output);
+            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupLowerLimitColumn(), DbType.Int64, ParameterDirection.Output);
+            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupUpperLimitColumn(), DbType.Int64, ParameterDirection.Output);
+            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupIsDisabledColumn(), DbType.Int16, ParameterDirection.Output);
             return parameters;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FileSizeFilterSettings CreateFileSizeFilterSettings(DataRow row)
         {
             FileSizeFilterSettings fileSizeFilterSettings = new FileSizeFilterSettings();
-            long lowerLimitBytes = (long)row[AppSettings.AppConfig.LookupString7774()];
-            long upperLimitBytes = (long)row[AppSettings.AppConfig.LookupString7752()];
+            long lowerLimitBytes = (long)row[AppSettings.AppConfig.LookupLowerLimitColumn()];
+            long upperLimitBytes = (long)row[AppSettings.AppConfig.LookupUpperLimitColumn()];
             FileSizeUnit lowerLimitUnit = GetFileSizeUnit(lowerLimitBytes);
             FileSizeUnit upperLimitUnit = GetFileSizeUnit(upperLimitBytes);
             fileSizeFilterSettings.IsEnabled = true;
@@ -406,7 +406,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FileSizeComparisonMode ReadFileSizeComparisonMode(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupString7100()];
+            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             int comparisonMode = storedValue;
             switch (comparisonMode)
             {
@@ -456,20 +456,20 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText5912();
+                dbCommand.CommandText = StringResources.StringTable.GetFileNameFilterProcedure();
                 dbCommand.Parameters.AddRange(CreateFileNameFilterParameters(profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Array CreateFileNameFilterParameters(int profileId)
         {
             DbParameter[] parameters = new DbParameter[5];
-            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId);
-            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7304(), DbType.Int32, ParameterDirection.Output);
-            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7100(), DbType.Int16, ParameterDirection.Output);
-            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7282(), DbType.String, ParameterDirection.Output);
-            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7226(), DbType.Int16, ParameterDirection.Output);
+            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId);
+            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupSelectionTypeColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupFilterModeColumn(), DbType.Int16, ParameterDirection.Output);
+            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupMatchTextColumn(), DbType.String, ParameterDirection.Output);
+            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupIsDisabledColumn(), DbType.Int16, ParameterDirection.Output);
             return parameters;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -479,13 +479,13 @@ namespace ProfileImport
             fileNameFilterSettings.IsEnabled = true;
             fileNameFilterSettings.SelectionType = ReadSelectionType(row);
             fileNameFilterSettings.FileNameMatchingMode = ReadFileNameMatchingMode(row);
-            fileNameFilterSettings.MatchText = (string)row[AppSettings.AppConfig.LookupString7282()];
+            fileNameFilterSettings.MatchText = (string)row[AppSettings.AppConfig.LookupMatchTextColumn()];
             return fileNameFilterSettings;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FileNameMatchingMode ReadFileNameMatchingMode(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupString7100()];
+            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             int matchingMode = storedValue;
             switch (matchingMode)
             {
@@ -522,21 +522,21 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText6134();
+                dbCommand.CommandText = StringResources.StringTable.GetModificationDateFilterProcedure();
                 dbCommand.Parameters.AddRange(CreateModificationDateFilterParameters(profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Array CreateModificationDateFilterParameters(int profileId)
         {
             DbParameter[] parameters = new DbParameter[6];
-            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId);
-            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7304(), DbType.Int32, ParameterDirection.Output);
-            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7100(), DbType.Int16, ParameterDirection.Output);
-            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7774(), DbType.Int64, ParameterDirection.Output);
-            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7752(), DbType.Int64, ParameterDirection.Output);
-            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupString7226(), DbType.Int16, ParameterDirection.Output);
+            parameters[0] = Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId);
+            parameters[1] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupSelectionTypeColumn(), DbType.Int32, ParameterDirection.Output);
+            parameters[2] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupFilterModeColumn(), DbType.Int16, ParameterDirection.Output);
+            parameters[3] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupLowerLimitColumn(), DbType.Int64, ParameterDirection.Output);
+            parameters[4] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupUpperLimitColumn(), DbType.Int64, ParameterDirection.Output);
+            parameters[5] = Database.ConnectionManager.CreateOutputParameter(AppSettings.AppConfig.LookupIsDisabledColumn(), DbType.Int16, ParameterDirection.Output);
             return parameters;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -547,13 +547,13 @@ namespace ProfileImport
                 IsEnabled = true,
                 SelectionType = ReadSelectionType(row),
                 DurationRange = ReadDurationRange(row),
-                NumberOfDays = Convert.ToInt32(row[AppSettings.AppConfig.LookupString7774()])
+                NumberOfDays = Convert.ToInt32(row[AppSettings.AppConfig.LookupLowerLimitColumn()])
             };
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DurationRange ReadDurationRange(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupString7100()];
+            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             int durationRange = storedValue;
             switch (durationRange)
             {
@@ -606,7 +606,7 @@ namespace ProfileImport
             foreach (DataRow row in dataSet.Tables[0].Rows)
             {
                 ITransferSchedule transferSchedule = CreateSchedule(row);
-                transferSchedule.Name = (string)row[AppSettings.AppConfig.LookupString8102()];
+                transferSchedule.Name = (string)row[AppSettings.AppConfig.LookupScheduleNameColumn()];
                 transferSchedule.IsToPerformAutomatedTransfer = IsAutomatedTransferEnabled(row);
                 list.Add(transferSchedule);
             }
@@ -618,9 +618,9 @@ namespace ProfileImport
             using (DbCommand dbCommand = Database.ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
-                dbCommand.CommandText = StringResources.StringTable.GetText6690();
-                dbCommand.Parameters.Add(Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupString7908(), DbType.Int64, profileId));
-                return Database.ConnectionManager.FillDataSet2(dbCommand);
+                dbCommand.CommandText = StringResources.StringTable.GetSchedulesProcedure();
+                dbCommand.Parameters.Add(Database.ConnectionManager.CreateValueParameter(AppSettings.AppConfig.LookupProfileIdColumn(), DbType.Int64, profileId));
+                return Database.ConnectionManager.FillDataSet(dbCommand);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -694,9 +694,9 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DateTime ReadStartDateTime(DataRow row)
         {
-            DateTime dateTime = (DateTime)row[AppSettings.AppConfig.LookupString8132()];
-            short hours = (short)row[AppSettings.AppConfig.LookupString8156()];
-            short minutes = (short)row[AppSettings.AppConfig.LookupString8192()];
+            DateTime dateTime = (DateTime)row[AppSettings.AppConfig.LookupStartDateColumn()];
+            short hours = (short)row[AppSettings.AppConfig.LookupStartHourColumn()];
+            short minutes = (short)row[AppSettings.AppConfig.LookupStartMinuteColumn()];
             dateTime = dateTime.AddHours(hours);
             dateTime = dateTime.AddMinutes(minutes);
             return dateTime;
@@ -704,7 +704,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Daily CreateDailyTrigger(DataRow row)
         {
-            short repetitionDays = (short)row[AppSettings.AppConfig.LookupString8296()];
+            short repetitionDays = (short)row[AppSettings.AppConfig.LookupDayNumberColumn()];
             Daily dailyTrigger = (Daily)TriggerFactory.Instance.GetDailyTrigger(repetitionDays);
             dailyTrigger.StartDateTime = ReadStartDateTime(row);
             dailyTrigger.ExpireDateTime = DateTime.Now.AddYears(1);
@@ -724,7 +724,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Weekdays ReadWeekdays(DataRow row)
         {
-            DaysOfTheWeek daysOfTheWeek = (DaysOfTheWeek)(short)row[AppSettings.AppConfig.LookupString8262()];
+            DaysOfTheWeek daysOfTheWeek = (DaysOfTheWeek)(short)row[AppSettings.AppConfig.LookupDaysOfWeekColumn()];
             Weekdays weekdays = (Weekdays)0;
             if (daysOfTheWeek.HasFlag(DaysOfTheWeek.Wednesday))
             {
@@ -759,7 +759,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Daily CreateIntervalTrigger(DataRow row)
         {
-            int intervalMinutes = (int)row[AppSettings.AppConfig.LookupString8324()];
+            int intervalMinutes = (int)row[AppSettings.AppConfig.LookupIntervalMinutesColumn()];
             Daily dailyTrigger = (Daily)TriggerFactory.Instance.GetDailyTrigger(1);
             dailyTrigger.RepetitionDuration = new TimeSpan(0, 23, 59, 50);
             dailyTrigger.RepeatEveryNMinute = intervalMinutes;
@@ -787,7 +787,7 @@ namespace ProfileImport
         private static Monthly CreateMonthlyTrigger(DataRow row)
         {
             Months months = ReadMonths(row);
-            short dayOfMonth = (short)row[AppSettings.AppConfig.LookupString8296()];
+            short dayOfMonth = (short)row[AppSettings.AppConfig.LookupDayNumberColumn()];
             Monthly monthlyTrigger = (Monthly)TriggerFactory.Instance.GetMonthlyTrigger(months, MonthlySubtype.Days, dayOfMonth, Weeks.FirstWeek, (Weekdays)0);
             monthlyTrigger.StartDateTime = ReadStartDateTime(row);
             monthlyTrigger.ExpireDateTime = DateTime.Now.AddYears(1);
@@ -797,7 +797,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Months ReadMonths(DataRow row)
         {
-            MonthsOfTheYear monthsOfTheYear = (MonthsOfTheYear)(short)row[AppSettings.AppConfig.LookupString8232()];
+            MonthsOfTheYear monthsOfTheYear = (MonthsOfTheYear)(short)row[AppSettings.AppConfig.LookupMonthsOfYearColumn()];
             Months months = (Months)0;
             if (monthsOfTheYear.HasFlag(MonthsOfTheYear.January))
             {
@@ -852,7 +852,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ApplyRunAsSettings(Scheduler.Schedule schedulerSchedule, DataRow row)
         {
-            bool runAsUser = Convert.ToBoolean((short)row[AppSettings.AppConfig.LookupString8358()]);
+            bool runAsUser = Convert.ToBoolean((short)row[AppSettings.AppConfig.LookupRunAsUserColumn()]);
             if (!runAsUser)
             {
                 return;
@@ -873,9 +873,9 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ReadPassword(DataRow row)
         {
-            if (row[AppSettings.AppConfig.LookupString8394()] != DBNull.Value)
+            if (row[AppSettings.AppConfig.LookupRunAsPasswordColumn()] != DBNull.Value)
             {
-                return new Decryptor().Decrypt((string)row[AppSettings.AppConfig.LookupString8394()]);
+                return new Decryptor().Decrypt((string)row[AppSettings.AppConfig.LookupRunAsPasswordColumn()]);
             }
             return string.Empty;
         }
@@ -902,7 +902,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsAutomatedTransferEnabled(DataRow row)
         {
-            return (short)row[AppSettings.AppConfig.LookupString7244()] == 1;
+            return (short)row[AppSettings.AppConfig.LookupIsAutomatedTransferColumn()] == 1;
         }
     }
 }

@@ -79,19 +79,19 @@ namespace ProxySettingsPersistence
         {
             //Input parameters
             DbParameter[] parameters = new DbParameter[7];
-            parameters[0] = ConnectionManager.CreateValueParameter(AppConfig.LookupString7392(), DbType.Int64, (object)hostId);
+            parameters[0] = ConnectionManager.CreateValueParameter(AppConfig.LookupHostIdColumn(), DbType.Int64, (object)hostId);
 
             //Output parameters
-            parameters[1] = ConnectionManager.CreateOutputParameter(AppConfig.LookupString7194(),
+            parameters[1] = ConnectionManager.CreateOutputParameter(AppConfig.LookupProxyProtocolColumn(),
                 DbType.Int32, ParameterDirection.Output);
-            parameters[2] = ConnectionManager.CreateOutputParameter(AppConfig.LookupString7570(), DbType.String, ParameterDirection.Output);
-            parameters[3] = ConnectionManager.CreateOutputParameter(AppConfig.LookupString7896(),
+            parameters[2] = ConnectionManager.CreateOutputParameter(AppConfig.LookupProxyHostColumn(), DbType.String, ParameterDirection.Output);
+            parameters[3] = ConnectionManager.CreateOutputParameter(AppConfig.LookupPortColumn(),
                 DbType.Int32, ParameterDirection.Output);
-            parameters[4] = ConnectionManager.CreateOutputParameter(AppConfig.LookupString6938(),
+            parameters[4] = ConnectionManager.CreateOutputParameter(AppConfig.LookupAuthenticationRequiredColumn(),
                 DbType.Boolean, ParameterDirection.Output);
             parameters[5] = ConnectionManager.CreateOutputParameter(AppConfig.UserName,
                 DbType.String, ParameterDirection.Output);
-            parameters[6] = ConnectionManager.CreateOutputParameter(AppConfig.LookupString7530(),
+            parameters[6] = ConnectionManager.CreateOutputParameter(AppConfig.LookupProxyPasswordColumn(),
                 DbType.String, ParameterDirection.Output);
             return parameters;
         }
@@ -101,21 +101,21 @@ namespace ProxySettingsPersistence
             ProxySettings pSettings = new ProxySettings();
 
             
-           object host = drc[AppConfig.LookupString7570()];
+           object host = drc[AppConfig.LookupProxyHostColumn()];
             pSettings.Host = host.Equals(DBNull.Value) ? string.Empty : host.ToString();
-            object password = drc[AppConfig.LookupString7530()];
+            object password = drc[AppConfig.LookupProxyPasswordColumn()];
             pSettings.Password = password.Equals(DBNull.Value) ? string.Empty : new OldDataImporter.Calvefen5XAndOlderDataImporter.Decryptor().Decrypt(password.ToString());
             object username = drc[AppConfig.UserName];
             pSettings.UserName = username.Equals(DBNull.Value) ? string.Empty : username.ToString();
-            object port = drc[AppConfig.LookupString7896()];
+            object port = drc[AppConfig.LookupPortColumn()];
             pSettings.Port = Convert.ToInt32(port.Equals(DBNull.Value) ? 0 : port, CultureInfo.InvariantCulture);
             
             
 
-            object protocol = drc[AppConfig.LookupString7194()];
+            object protocol = drc[AppConfig.LookupProxyProtocolColumn()];
             pSettings.ProxyProtocol = GetProtocol(Convert.ToInt16(protocol.Equals(DBNull.Value) ?
                 0 : protocol, CultureInfo.InvariantCulture));
-            object authrequired = drc[AppConfig.LookupString6938()];
+            object authrequired = drc[AppConfig.LookupAuthenticationRequiredColumn()];
             pSettings.AuthenticationRequired = Convert.ToInt16(authrequired.Equals(DBNull.Value) ?
                 0 : authrequired, CultureInfo.InvariantCulture) == 1;
 
@@ -190,8 +190,8 @@ namespace ProxySettingsPersistence
         {
             using (DbCommand cmdSelect = ConnectionManager.GetProviderFactory().CreateCommand())
             {
-                ConnectionManager.SetCommandParameters(cmdSelect, CommandType.StoredProcedure, StringTable.GetText6082(), CreateParameters(hostId));
-                DataSet ds = ConnectionManager.FillDataSet2(cmdSelect);
+                ConnectionManager.SetCommandParameters(cmdSelect, CommandType.StoredProcedure, StringTable.GetProxySettingsProcedure(), CreateParameters(hostId));
+                DataSet ds = ConnectionManager.FillDataSet(cmdSelect);
                 return ds;
             }
         }

@@ -43,7 +43,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         public GeneralAppSettings ReadGeneralAppSettings()
         {
-            string storedProceduName = StringTable.GetText6860();
+            string storedProceduName = StringTable.GetGeneralSettingsProcedure();
             DataSet generalAppSettingsDataSet = ReadFromDb(storedProceduName);
             if (!IsDataAvailable(generalAppSettingsDataSet))
                 return new GeneralAppSettings();
@@ -56,8 +56,8 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             var firstRow = dataset.Tables[0].Rows[0];
             var generalAppSettings = new GeneralAppSettings();
             generalAppSettings.ShowPassword = Convert.ToBoolean((Int16)firstRow[AppConfig.ShowPassword] == 0);
-            generalAppSettings.OnLaunchMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8760()] == 0);
-            generalAppSettings.OnCloseMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8726()] == 0);
+            generalAppSettings.OnLaunchMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupMinimizeOnLaunchColumn()] == 0);
+            generalAppSettings.OnCloseMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupMinimizeOnCloseColumn()] == 0);
             generalAppSettings.ParentFolderOfTempWorkingFolder = GetTempFolderValue(firstRow);
             generalAppSettings.LaunchOnWindowsStart = IsLaunchOnWindowsStart();
             return generalAppSettings;
@@ -69,7 +69,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             {
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = storedProceduName;
-                DataSet dataSet = ConnectionManager.FillDataSet2(cmd);
+                DataSet dataSet = ConnectionManager.FillDataSet(cmd);
                 return dataSet;
             }
         }
@@ -81,7 +81,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         static string GetTempFolderValue(DataRow value)
         {
-            string temp = value[AppConfig.LookupString8464()] as string;
+            string temp = value[AppConfig.LookupTempFolderColumn()] as string;
             if (string.IsNullOrEmpty(temp) || temp.Equals(DbQueryList.TempFolderNode))
                 return Path.GetTempPath();
             return temp;
@@ -146,7 +146,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         public GeneralConnectionSettings ReadGeneralConnectionSettings()
         {
-            string storedProceduName = StringTable.GetText6806();
+            string storedProceduName = StringTable.GetConnectionSettingsProcedure();
             DataSet generalConnectionSettingDataSet = ReadFromDb(storedProceduName);
 
             if (!IsDataAvailable(generalConnectionSettingDataSet))
@@ -159,26 +159,26 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
         {
             DataRow firstRow = dataset.Tables[0].Rows[0];
             var generalConnectionSetting = new GeneralConnectionSettings();
-            generalConnectionSetting.NoOfTransferChannels = (NumberOfTransferChannels)(short)firstRow[AppConfig.LookupString8488()];
-            generalConnectionSetting.ServerResponseTimeout = (int)(firstRow[AppConfig.LookupString8514()]) / 60;
-            generalConnectionSetting.RetryCount = Convert.ToInt16((int)firstRow[AppConfig.LookupString8544()]);
-            generalConnectionSetting.RetryDelay = Convert.ToInt16((int)firstRow[AppConfig.LookupString8572()]);
-            generalConnectionSetting.IsKeepAliveEnabled = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupString8596()] == 0);
-            generalConnectionSetting.KeepAliveInterval = (int)firstRow[AppConfig.LookupString8632()];
+            generalConnectionSetting.NoOfTransferChannels = (NumberOfTransferChannels)(short)firstRow[AppConfig.LookupTransferChannelsColumn()];
+            generalConnectionSetting.ServerResponseTimeout = (int)(firstRow[AppConfig.LookupResponseTimeoutColumn()]) / 60;
+            generalConnectionSetting.RetryCount = Convert.ToInt16((int)firstRow[AppConfig.LookupRetryCountColumn()]);
+            generalConnectionSetting.RetryDelay = Convert.ToInt16((int)firstRow[AppConfig.LookupRetryDelayColumn()]);
+            generalConnectionSetting.IsKeepAliveEnabled = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupKeepAliveColumn()] == 0);
+            generalConnectionSetting.KeepAliveInterval = (int)firstRow[AppConfig.LookupKeepAliveIntervalColumn()];
             generalConnectionSetting.KeepAliveCommand = GetKeepAliveCommand(firstRow);
             return generalConnectionSetting;
         }
 
         static KeepAliveCommands GetKeepAliveCommand(DataRow value)
         {
-            var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)value[AppConfig.LookupString8670()];
+            var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)value[AppConfig.LookupKeepAliveCommandColumn()];
             var keepAvaliveDefCommand = keepAliveCommandInCALVEFEN5X == KeepAliveCommandInCALVEFEN5X.Default ? KeepAliveCommands.STAT : KeepAliveCommands.NOOP;
             return keepAvaliveDefCommand;
         }
 
         public TransferModeSettings GetTransferModeSettings()
         {
-            string storedProceduName = StringTable.GetText6748();
+            string storedProceduName = StringTable.GetTransferModeProcedure();
             DataSet transferModeDataSet = ReadFromDb(storedProceduName);
 
             if (!IsDataAvailable(transferModeDataSet))
@@ -202,7 +202,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             var fileExtensionsToTransferInAscii = new List<string>();
             foreach (DataRow dr in dataset.Tables[0].Rows)
             {
-                string recordType = (string)dr[AppConfig.LookupString8706()];
+                string recordType = (string)dr[AppConfig.LookupAsciiExtensionColumn()];
                 if (!string.IsNullOrEmpty(recordType))
                 {
                     fileExtensionsToTransferInAscii.Add(recordType);
