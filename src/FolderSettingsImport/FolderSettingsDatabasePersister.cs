@@ -76,7 +76,7 @@ namespace FolderSettingsImport
                 var row = dataSet.Tables[0].Rows[0];
                 var folderData = new FolderSideSettings();
                 folderData.SetClientSettings(this.ReadFolderSettings(row));
-                folderData.SetExcludedItems(ReadFileExclusions(GetIntFromRow(row)));
+                folderData.SetExcludedItems(ReadFileExclusions(GetClientSettingsIdFromRow(row)));
                 return folderData;
             }
         }
@@ -270,12 +270,12 @@ namespace FolderSettingsImport
         /// <returns>The <seealso cref="FolderType"/> Local or Remote.</returns>
         private static FolderType GetFolderTypeFromRow(DataRow row)
         {
-            int transferProtocolValue;
-            transferProtocolValue = int.TryParse(
-                row[AppConfig.LookupFolderTypeColumn()].ToString(), out transferProtocolValue)
-                ? transferProtocolValue
+            int folderTypeValue;
+            folderTypeValue = int.TryParse(
+                row[AppConfig.LookupFolderTypeColumn()].ToString(), out folderTypeValue)
+                ? folderTypeValue
                 : -1;
-            return (FolderType)transferProtocolValue;
+            return (FolderType)folderTypeValue;
         }
 
         /// <summary>
@@ -429,9 +429,9 @@ namespace FolderSettingsImport
         private static IProxySettings GetProxySettings(DataRow row)
         {
             var proxyRead = new ProxySettingsPersister();
-            var proxySettings = proxyRead.Read(GetIntFromRow(row));
+            var proxySettings = proxyRead.Read(GetClientSettingsIdFromRow(row));
 
-            var settings = ParsePasswordDataToProxySettings(proxySettings);
+            var settings = ConvertProxySettings(proxySettings);
             return settings;
         }
 
@@ -440,7 +440,7 @@ namespace FolderSettingsImport
         /// </summary>
         /// <param name="proxySettings">The proxy settings to parse.</param>
         /// <returns>The new parsed ProxySettings object.</returns>
-        private static ProxySettings ParsePasswordDataToProxySettings(
+        private static ProxySettings ConvertProxySettings(
             DSUtilities.Controls.ProxySettings proxySettings)
         {
             ProxySettings settings;
@@ -451,13 +451,13 @@ namespace FolderSettingsImport
                                         UserName = proxySettings.UserName,
                                         Password = proxySettings.Password,
                                         IsAuthenticationRequired = proxySettings.AuthenticationRequired,
-                                        ConnectionType = ConvertIntType(proxySettings.ProxyProtocol),
+                                        ConnectionType = ConvertProxyProtocol(proxySettings.ProxyProtocol),
                                         ProxyLoginSequenceTemplate = new[] { string.Empty }
                                     };
             return result;
         }
 
-        private static ProxyConnectionType ConvertIntType(DSUtilities.Controls.ProxyProtocol protocol)
+        private static ProxyConnectionType ConvertProxyProtocol(DSUtilities.Controls.ProxyProtocol protocol)
         {
             switch (protocol)
             {
@@ -477,7 +477,7 @@ namespace FolderSettingsImport
         /// </summary>
         /// <param name="row">The 'DataRow' object.</param>
         /// <returns>The client's row id or -1 otherwise</returns>
-        private static int GetIntFromRow(DataRow row)
+        private static int GetClientSettingsIdFromRow(DataRow row)
         {
             int clientSettingsId;
             clientSettingsId = int.TryParse(

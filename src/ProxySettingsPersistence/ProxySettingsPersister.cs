@@ -33,13 +33,13 @@ namespace ProxySettingsPersistence
         //read proxy settings from datastore
         public ProxySettings Read(int hostId)
         {
-            return GetProxyProfileKeyFrm(hostId);
+            return GetProxySettings(hostId);
         }
 
        
 
         //read specified proxy settings profile
-        private ProxySettings GetProxyProfileKeyFrm(int hostId)
+        private ProxySettings GetProxySettings(int hostId)
         {
            DataSet ds = GetProxyProfileDataSet(hostId);
                

@@ -74,9 +74,9 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             }
         }
 
-        static bool IsDataAvailable(DataSet o)
+        static bool IsDataAvailable(DataSet dataSet)
         {
-            return o != null && o.Tables.Count > 0 && o.Tables[0].Rows != null && o.Tables[0].Rows.Count > 0;
+            return dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows != null && dataSet.Tables[0].Rows.Count > 0;
         }
 
         static string GetTempFolderValue(DataRow value)
@@ -95,7 +95,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
                 {
                     if (rkApp != null)
                     {
-                        string autoName = Convert.ToString(rkApp.GetValue(DbQueryList.startupAppName));
+                        string autoName = Convert.ToString(rkApp.GetValue(DbQueryList.StartupAppName));
                         if (autoName.Trim().Length > 0)
                             return true;
                     }
@@ -112,7 +112,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
         /// </summary>
         public Windows.WindowState ReadWindowState()
         {
-            var settingsFilePath = GetAppFolderPath();
+            var settingsFilePath = GetSettingsFilePath();
             try
             {
                 if (File.Exists(settingsFilePath))
@@ -138,7 +138,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             return Windows.WindowState.Maximized;
         }
 
-        static string GetAppFolderPath()
+        static string GetSettingsFilePath()
         {
             string parentDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             return Path.Combine(parentDataDirectory, "SystemCentreSettings.xml");
@@ -202,10 +202,10 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             var fileExtensionsToTransferInAscii = new List<string>();
             foreach (DataRow dr in dataset.Tables[0].Rows)
             {
-                string recordType = (string)dr[AppConfig.LookupAsciiExtensionColumn()];
-                if (!string.IsNullOrEmpty(recordType))
+                string extension = (string)dr[AppConfig.LookupAsciiExtensionColumn()];
+                if (!string.IsNullOrEmpty(extension))
                 {
-                    fileExtensionsToTransferInAscii.Add(recordType);
+                    fileExtensionsToTransferInAscii.Add(extension);
                 }
             }
             return fileExtensionsToTransferInAscii;

@@ -60,30 +60,30 @@ namespace OldDataImporter.Calvefen6XDataImporter
             atp.TransferReportSettingsNew.IsToSaveReportWhenTransferManuallyStopped = true;
         }
 
-        private static void LoadLocalDriveSettings(IAutomatedTransferProfile o)
+        private static void LoadLocalDriveSettings(IAutomatedTransferProfile atp)
         {
-            o.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = true;
+            atp.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = true;
 
-            o.TransferReportSettingsNew.LocalSettings.LocalPath = o.TransferReportSettings.LocalPath;
-            o.TransferReportSettingsNew.LocalSettings.IsToOverwriteReports = o.TransferReportSettings.IsToOverwriteReports;
+            atp.TransferReportSettingsNew.LocalSettings.LocalPath = atp.TransferReportSettings.LocalPath;
+            atp.TransferReportSettingsNew.LocalSettings.IsToOverwriteReports = atp.TransferReportSettings.IsToOverwriteReports;
         }
 
-        private static void LoadFtpServerLocationSettings(IAutomatedTransferProfile o)
+        private static void LoadFtpServerLocationSettings(IAutomatedTransferProfile atp)
         {
-            o.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = false;
-            o.TransferReportSettingsNew.IsToUploadReportOnFtpServer = true;
+            atp.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = false;
+            atp.TransferReportSettingsNew.IsToUploadReportOnFtpServer = true;
 
-            o.TransferReportSettingsNew.FtpConnectionSettingsEx.FtpPath = o.TransferReportSettings.FtpPath;
-            o.TransferReportSettingsNew.FtpConnectionSettingsEx.IsToOverwriteReports = o.TransferReportSettings.IsToOverwriteReports;
-            o.TransferReportSettingsNew.FtpConnectionSettingsEx.FtpConnectionSettings = o.TransferReportSettings.FtpConnectionSettings;
+            atp.TransferReportSettingsNew.FtpConnectionSettingsEx.FtpPath = atp.TransferReportSettings.FtpPath;
+            atp.TransferReportSettingsNew.FtpConnectionSettingsEx.IsToOverwriteReports = atp.TransferReportSettings.IsToOverwriteReports;
+            atp.TransferReportSettingsNew.FtpConnectionSettingsEx.FtpConnectionSettings = atp.TransferReportSettings.FtpConnectionSettings;
         }
 
-        private static void LoadEmailSettings(IAutomatedTransferProfile o)
+        private static void LoadEmailSettings(IAutomatedTransferProfile atp)
         {
-            o.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = false;
-            o.TransferReportSettingsNew.IsToSendReportAsEmail = true;
+            atp.TransferReportSettingsNew.IsToSaveReportOnPcLocaton = false;
+            atp.TransferReportSettingsNew.IsToSendReportAsEmail = true;
 
-            o.TransferReportSettingsNew.EmailSettings = o.TransferReportSettings.EmailSettings;
+            atp.TransferReportSettingsNew.EmailSettings = atp.TransferReportSettings.EmailSettings;
         }
 
         #endregion

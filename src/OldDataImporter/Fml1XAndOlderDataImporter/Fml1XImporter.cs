@@ -20,7 +20,7 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter
 		{
 			if (assemblyName == "System.Windows.Forms")
 			{
-				Type type = DetermineReturnTypeFromNamespace(typeName);
+				Type type = DetermineWindowsFormsType(typeName);
 				if (type != null)
 				{
 					return type;
@@ -82,7 +82,7 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter
 			"System.Windows.WindowState",
 		};
 
-		private static Type DetermineReturnTypeFromNamespace(string typeName)
+		private static Type DetermineWindowsFormsType(string typeName)
 		{
 			if (typeName == "DSUtilities.Controls.ProxySettings")
 			{

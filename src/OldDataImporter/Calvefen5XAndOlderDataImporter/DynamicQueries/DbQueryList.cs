@@ -15,6 +15,6 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter.DynamicQueries
         /// <summary>
         /// The name that 5.x writes under <see cref="RunPath"/>.
         /// </summary>
-        public const string startupAppName = "SystemCentre";
+        public const string StartupAppName = "SystemCentre";
     }
 }
