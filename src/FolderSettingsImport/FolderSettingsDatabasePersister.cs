@@ -46,15 +46,13 @@ namespace FolderSettingsImport
             var left = this.LoadFolderData(clientId, FolderLocation.Left);
             var right = this.LoadFolderData(clientId, FolderLocation.Right);
 
-            var settings = new FolderSettingsData
+            return new FolderSettingsData
             {
                 LeftFolderSettings = left.GetClientSettings(),
                 LeftExcludedItemList = left.GetExcludedItems(),
                 RightFolderSettings = right.GetClientSettings(),
                 RightExcludedItemList = right.GetExcludedItems()
             };
-
-            return settings;
         }
 
         /// <summary>
@@ -151,8 +149,7 @@ namespace FolderSettingsImport
             sqlCommand.Parameters.AddRange(CreateParametersArrayFromClientId(clientId, location));
             sqlCommand.Parameters.AddRange(CreateOutputSqlParameterFields());
 
-            var dataSet = ConnectionManager.FillDataSet(sqlCommand);
-            return dataSet;
+            return ConnectionManager.FillDataSet(sqlCommand);
         }
 
         /// <summary>
@@ -210,11 +207,10 @@ namespace FolderSettingsImport
             var folderType = GetFolderTypeFromRow(dataRow);
             if (folderType == FolderType.LocalFolder)
             {
-                var result = new LocalClientSettings
+                return new LocalClientSettings
                 {
                     CurrentWorkingDirectory = GetWorkingDirectoryFromRow(dataRow)
                 };
-                return result;
             }
 
             var clientSettings = new FtpClientSettings()
@@ -301,10 +297,9 @@ namespace FolderSettingsImport
         private static string GetHostAddressFromRow(DataRow row)
         {
             var hostAddress = row[AppConfig.Host];
-            var result = hostAddress.Equals(DBNull.Value)
+            return hostAddress.Equals(DBNull.Value)
                 ? string.Empty
                 : hostAddress.ToString();
-            return result;
         }
 
         /// <summary>
@@ -328,8 +323,7 @@ namespace FolderSettingsImport
         private static string GetUserNameFromRow(DataRow row)
         {
             var userName = row[AppConfig.LookupFtpUserNameColumn()];
-            var result = userName.Equals(DBNull.Value) ? string.Empty : userName.ToString();
-            return result;
+            return userName.Equals(DBNull.Value) ? string.Empty : userName.ToString();
         }
 
         /// <summary>
@@ -340,9 +334,7 @@ namespace FolderSettingsImport
         string GetPasswordFromRow(DataRow row)
         {
             var value = row[AppConfig.LookupFtpPasswordColumn()];
-            value = value.Equals(DBNull.Value) ? string.Empty : new Decryptor().Decrypt(value.ToString());
-            var userName = value.Equals(DBNull.Value) ? string.Empty : value.ToString();
-            return userName;
+            return value.Equals(DBNull.Value) ? string.Empty : new Decryptor().Decrypt(value.ToString());
         }
 
         /// <summary>
@@ -357,8 +349,7 @@ namespace FolderSettingsImport
                 dataRow[AppConfig.LookupSslModeColumn()].ToString(), out sslModeValue)
                 ? sslModeValue
                 : -1;
-            var result = sslModeValue;
-            switch (result)
+            switch (sslModeValue)
             {
                 case 1:
                 case 2:
@@ -385,8 +376,7 @@ namespace FolderSettingsImport
                 dataRow[AppConfig.LookupModeColumnName()].ToString(), out ftpModeValue)
                 ? ftpModeValue
                 : -1;
-            var result = ftpModeValue;
-            switch (result)
+            switch (ftpModeValue)
             {
                 case (int)FtpMode.Active:
                     return FtpMode.Active;
@@ -428,11 +418,9 @@ namespace FolderSettingsImport
         /// <returns>The instance of the ftp proxy settings class.</returns>
         private static IProxySettings GetProxySettings(DataRow row)
         {
-            var proxyRead = new ProxySettingsPersister();
-            var proxySettings = proxyRead.Read(GetClientSettingsIdFromRow(row));
+            var proxySettings = new ProxySettingsPersister().Read(GetClientSettingsIdFromRow(row));
 
-            var settings = ConvertProxySettings(proxySettings);
-            return settings;
+            return ConvertProxySettings(proxySettings);
         }
 
         /// <summary>
@@ -443,8 +431,7 @@ namespace FolderSettingsImport
         private static ProxySettings ConvertProxySettings(
             DSUtilities.Controls.ProxySettings proxySettings)
         {
-            ProxySettings settings;
-            var result = settings = new ProxySettings
+            return new ProxySettings
                                     {
                                         HostAddress = proxySettings.Host,
                                         Port = proxySettings.Port,
@@ -454,7 +441,6 @@ namespace FolderSettingsImport
                                         ConnectionType = ConvertProxyProtocol(proxySettings.ProxyProtocol),
                                         ProxyLoginSequenceTemplate = new[] { string.Empty }
                                     };
-            return result;
         }
 
         private static ProxyConnectionType ConvertProxyProtocol(DSUtilities.Controls.ProxyProtocol protocol)

@@ -57,8 +57,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Calvefen5XAndOlderDataImporter.ProfileType ReadProfileType(DataRow profileRow)
         {
-            short storedType = (short)profileRow[AppSettings.AppConfig.LookupProfileTypeColumn()];
-            short profileType = storedType;
+            short profileType = (short)profileRow[AppSettings.AppConfig.LookupProfileTypeColumn()];
             switch (profileType)
             {
                 case 1:
@@ -139,8 +138,7 @@ namespace ProfileImport
         private static AutomatedTransferSettings ReadAutomatedTransferSettings(DataRow row)
         {
             AutomatedTransferSettings automatedTransferSettings = new AutomatedTransferSettings();
-            ProfileLoader.AutomatedRuleFlags storedFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
-            ProfileLoader.AutomatedRuleFlags ruleFlags = storedFlags;
+            ProfileLoader.AutomatedRuleFlags ruleFlags = (ProfileLoader.AutomatedRuleFlags)row[AppSettings.AppConfig.LookupRuleFlagsColumn()];
             switch (ruleFlags)
             {
                 case ProfileLoader.AutomatedRuleFlags.LeftToRight:
@@ -228,8 +226,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FtpTransferCore.TransferRequest.FileConflictResolution ReadFileConflictResolution(DataRow row)
         {
-            ProfileLoader.ConflictFlags storedFlags = (ProfileLoader.ConflictFlags)row[AppSettings.AppConfig.LookupConflictResolutionColumn()];
-            ProfileLoader.ConflictFlags conflictFlags = storedFlags;
+            ProfileLoader.ConflictFlags conflictFlags = (ProfileLoader.ConflictFlags)row[AppSettings.AppConfig.LookupConflictResolutionColumn()];
             switch (conflictFlags)
             {
                 case ProfileLoader.ConflictFlags.LeftOlder:
@@ -323,8 +320,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static SelectionType ReadSelectionType(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupSelectionTypeColumn()];
-            int selectionType = storedValue;
+            int selectionType = (int)row[AppSettings.AppConfig.LookupSelectionTypeColumn()];
             switch (selectionType)
             {
                 case 1:
@@ -406,8 +402,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FileSizeComparisonMode ReadFileSizeComparisonMode(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
-            int comparisonMode = storedValue;
+            int comparisonMode = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             switch (comparisonMode)
             {
                 case 1:
@@ -485,8 +480,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static FileNameMatchingMode ReadFileNameMatchingMode(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
-            int matchingMode = storedValue;
+            int matchingMode = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             switch (matchingMode)
             {
                 case 1:
@@ -553,8 +547,7 @@ namespace ProfileImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static DurationRange ReadDurationRange(DataRow row)
         {
-            int storedValue = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
-            int durationRange = storedValue;
+            int durationRange = (int)row[AppSettings.AppConfig.LookupFilterModeColumn()];
             switch (durationRange)
             {
                 case 1:
@@ -578,8 +571,7 @@ namespace ProfileImport
                 LeftHomeDir = profile.LeftFileManagerSettings.CurrentWorkingDirectory,
                 RightHomeDir = profile.RightFileManagerSettings.CurrentWorkingDirectory
             };
-            ExcludeFilesAndFoldersFilterSettings excludeFilesAndFoldersFilterSettings2 = excludeFilesAndFoldersFilterSettings;
-            profile.FilterCollection.ExcludeFilesAndFoldersFilterSettings = excludeFilesAndFoldersFilterSettings2;
+            profile.FilterCollection.ExcludeFilesAndFoldersFilterSettings = excludeFilesAndFoldersFilterSettings;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void LoadSchedules(AutomatedTransferProfile profile, int profileId)

@@ -46,8 +46,7 @@ namespace ProxySettingsPersistence
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows != null && ds.Tables[0].Rows.Count > 0)
                 {
                     
-                    DataRowCollection drc = ds.Tables[0].Rows;
-                    return ReadSettings(hostId, drc[0]);
+                    return ReadSettings(hostId, ds.Tables[0].Rows[0]);
                    
                     
                 }
@@ -79,7 +78,7 @@ namespace ProxySettingsPersistence
         {
             //Input parameters
             DbParameter[] parameters = new DbParameter[7];
-            parameters[0] = ConnectionManager.CreateValueParameter(AppConfig.LookupHostIdColumn(), DbType.Int64, (object)hostId);
+            parameters[0] = ConnectionManager.CreateValueParameter(AppConfig.LookupHostIdColumn(), DbType.Int64, hostId);
 
             //Output parameters
             parameters[1] = ConnectionManager.CreateOutputParameter(AppConfig.LookupProxyProtocolColumn(),
@@ -191,8 +190,7 @@ namespace ProxySettingsPersistence
             using (DbCommand cmdSelect = ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 ConnectionManager.SetCommandParameters(cmdSelect, CommandType.StoredProcedure, StringTable.GetProxySettingsProcedure(), CreateParameters(hostId));
-                DataSet ds = ConnectionManager.FillDataSet(cmdSelect);
-                return ds;
+                return ConnectionManager.FillDataSet(cmdSelect);
             }
         }
     }

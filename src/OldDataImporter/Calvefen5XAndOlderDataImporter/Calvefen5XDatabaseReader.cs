@@ -43,8 +43,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         public GeneralAppSettings ReadGeneralAppSettings()
         {
-            string storedProceduName = StringTable.GetGeneralSettingsProcedure();
-            DataSet generalAppSettingsDataSet = ReadFromDb(storedProceduName);
+            DataSet generalAppSettingsDataSet = ReadFromDb(StringTable.GetGeneralSettingsProcedure());
             if (!IsDataAvailable(generalAppSettingsDataSet))
                 return new GeneralAppSettings();
 
@@ -55,22 +54,21 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
         {
             var firstRow = dataset.Tables[0].Rows[0];
             var generalAppSettings = new GeneralAppSettings();
-            generalAppSettings.ShowPassword = Convert.ToBoolean((Int16)firstRow[AppConfig.ShowPassword] == 0);
-            generalAppSettings.OnLaunchMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupMinimizeOnLaunchColumn()] == 0);
-            generalAppSettings.OnCloseMinimizeAppInSysTray = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupMinimizeOnCloseColumn()] == 0);
+            generalAppSettings.ShowPassword = (Int16)firstRow[AppConfig.ShowPassword] == 0;
+            generalAppSettings.OnLaunchMinimizeAppInSysTray = (Int16)firstRow[AppConfig.LookupMinimizeOnLaunchColumn()] == 0;
+            generalAppSettings.OnCloseMinimizeAppInSysTray = (Int16)firstRow[AppConfig.LookupMinimizeOnCloseColumn()] == 0;
             generalAppSettings.ParentFolderOfTempWorkingFolder = GetTempFolderValue(firstRow);
             generalAppSettings.LaunchOnWindowsStart = IsLaunchOnWindowsStart();
             return generalAppSettings;
         }
 
-        static DataSet ReadFromDb(string storedProceduName)
+        static DataSet ReadFromDb(string storedProcedureName)
         {
             using (DbCommand cmd = ConnectionManager.GetProviderFactory().CreateCommand())
             {
                 cmd.CommandType = CommandType.StoredProcedure;
-                cmd.CommandText = storedProceduName;
-                DataSet dataSet = ConnectionManager.FillDataSet(cmd);
-                return dataSet;
+                cmd.CommandText = storedProcedureName;
+                return ConnectionManager.FillDataSet(cmd);
             }
         }
 
@@ -146,8 +144,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 
         public GeneralConnectionSettings ReadGeneralConnectionSettings()
         {
-            string storedProceduName = StringTable.GetConnectionSettingsProcedure();
-            DataSet generalConnectionSettingDataSet = ReadFromDb(storedProceduName);
+            DataSet generalConnectionSettingDataSet = ReadFromDb(StringTable.GetConnectionSettingsProcedure());
 
             if (!IsDataAvailable(generalConnectionSettingDataSet))
                 return new GeneralConnectionSettings();
@@ -163,7 +160,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             generalConnectionSetting.ServerResponseTimeout = (int)(firstRow[AppConfig.LookupResponseTimeoutColumn()]) / 60;
             generalConnectionSetting.RetryCount = Convert.ToInt16((int)firstRow[AppConfig.LookupRetryCountColumn()]);
             generalConnectionSetting.RetryDelay = Convert.ToInt16((int)firstRow[AppConfig.LookupRetryDelayColumn()]);
-            generalConnectionSetting.IsKeepAliveEnabled = Convert.ToBoolean((Int16)firstRow[AppConfig.LookupKeepAliveColumn()] == 0);
+            generalConnectionSetting.IsKeepAliveEnabled = (Int16)firstRow[AppConfig.LookupKeepAliveColumn()] == 0;
             generalConnectionSetting.KeepAliveInterval = (int)firstRow[AppConfig.LookupKeepAliveIntervalColumn()];
             generalConnectionSetting.KeepAliveCommand = GetKeepAliveCommand(firstRow);
             return generalConnectionSetting;
@@ -172,14 +169,12 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
         static KeepAliveCommands GetKeepAliveCommand(DataRow value)
         {
             var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)value[AppConfig.LookupKeepAliveCommandColumn()];
-            var keepAvaliveDefCommand = keepAliveCommandInCALVEFEN5X == KeepAliveCommandInCALVEFEN5X.Default ? KeepAliveCommands.STAT : KeepAliveCommands.NOOP;
-            return keepAvaliveDefCommand;
+            return keepAliveCommandInCALVEFEN5X == KeepAliveCommandInCALVEFEN5X.Default ? KeepAliveCommands.STAT : KeepAliveCommands.NOOP;
         }
 
         public TransferModeSettings GetTransferModeSettings()
         {
-            string storedProceduName = StringTable.GetTransferModeProcedure();
-            DataSet transferModeDataSet = ReadFromDb(storedProceduName);
+            DataSet transferModeDataSet = ReadFromDb(StringTable.GetTransferModeProcedure());
 
             if (!IsDataAvailable(transferModeDataSet))
                 return new TransferModeSettings();

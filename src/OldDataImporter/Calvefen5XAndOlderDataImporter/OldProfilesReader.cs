@@ -31,8 +31,7 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
 				IPersisterFactory oldPersisterFactory = FbdbFactory.GetInstance(tempBackupFileName);
 				try
 				{
-					IList<ITransferProfile> result = ProfileLoader.LoadProfiles();
-					return result;
+					return ProfileLoader.LoadProfiles();
 				}
 				finally
 				{

@@ -111,13 +111,11 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter.Profile
             var sourceSettingsClone = (IFolderSettings)SourceFolder.Clone();
             var destinationSettingsClone = (IFolderSettings)DestinationFolder.Clone();
 
-            var transferProfileClone = new TransferProfile(Name, sourceSettingsClone, destinationSettingsClone)
+            return new TransferProfile(Name, sourceSettingsClone, destinationSettingsClone)
             {
                 UploadSpeedLimit = UploadSpeedLimit,
                 DownloadSpeedLimit = DownloadSpeedLimit
             };
-
-            return transferProfileClone;
         }
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
