@@ -169,11 +169,6 @@ namespace OldDataImporter.Fml1XAndOlderDataImporter
 				return typeof(OldDataImporter.Fml1XAndOlderDataImporter.Profile.TransferProfile);
 			}
 
-			if (typeName == "OldDataImporter.Fml1XAndOlderDataImporter.Profile.TransferProfile")
-			{
-				return typeof(OldDataImporter.Fml1XAndOlderDataImporter.Profile.TransferProfile);
-			}
-
 			if (typeName == "OldDataImporter.Fml1XAndOlderDataImporter.Profile.FolderSettings")
 			{
 				return typeof(FolderSettings);
