@@ -95,26 +95,26 @@ namespace ProxySettingsPersistence
             return parameters;
         }
 
-        private ProxySettings ReadSettings(int hostId, DataRow drc)
+        private ProxySettings ReadSettings(int hostId, DataRow row)
         {
             ProxySettings pSettings = new ProxySettings();
 
             
-           object host = drc[AppConfig.LookupProxyHostColumn()];
+           object host = row[AppConfig.LookupProxyHostColumn()];
             pSettings.Host = host.Equals(DBNull.Value) ? string.Empty : host.ToString();
-            object password = drc[AppConfig.LookupProxyPasswordColumn()];
+            object password = row[AppConfig.LookupProxyPasswordColumn()];
             pSettings.Password = password.Equals(DBNull.Value) ? string.Empty : new OldDataImporter.Calvefen5XAndOlderDataImporter.Decryptor().Decrypt(password.ToString());
-            object username = drc[AppConfig.UserName];
+            object username = row[AppConfig.UserName];
             pSettings.UserName = username.Equals(DBNull.Value) ? string.Empty : username.ToString();
-            object port = drc[AppConfig.LookupPortColumn()];
+            object port = row[AppConfig.LookupPortColumn()];
             pSettings.Port = Convert.ToInt32(port.Equals(DBNull.Value) ? 0 : port, CultureInfo.InvariantCulture);
             
             
 
-            object protocol = drc[AppConfig.LookupProxyProtocolColumn()];
+            object protocol = row[AppConfig.LookupProxyProtocolColumn()];
             pSettings.ProxyProtocol = GetProtocol(Convert.ToInt16(protocol.Equals(DBNull.Value) ?
                 0 : protocol, CultureInfo.InvariantCulture));
-            object authrequired = drc[AppConfig.LookupAuthenticationRequiredColumn()];
+            object authrequired = row[AppConfig.LookupAuthenticationRequiredColumn()];
             pSettings.AuthenticationRequired = Convert.ToInt16(authrequired.Equals(DBNull.Value) ?
                 0 : authrequired, CultureInfo.InvariantCulture) == 1;
 

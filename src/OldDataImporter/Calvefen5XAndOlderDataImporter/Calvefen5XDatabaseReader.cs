@@ -77,9 +77,9 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             return dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows != null && dataSet.Tables[0].Rows.Count > 0;
         }
 
-        static string GetTempFolderValue(DataRow value)
+        static string GetTempFolderValue(DataRow row)
         {
-            string temp = value[AppConfig.LookupTempFolderColumn()] as string;
+            string temp = row[AppConfig.LookupTempFolderColumn()] as string;
             if (string.IsNullOrEmpty(temp) || temp.Equals(DbQueryList.TempFolderNode))
                 return Path.GetTempPath();
             return temp;
@@ -166,9 +166,9 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             return generalConnectionSetting;
         }
 
-        static KeepAliveCommands GetKeepAliveCommand(DataRow value)
+        static KeepAliveCommands GetKeepAliveCommand(DataRow row)
         {
-            var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)value[AppConfig.LookupKeepAliveCommandColumn()];
+            var keepAliveCommandInCALVEFEN5X = (KeepAliveCommandInCALVEFEN5X)row[AppConfig.LookupKeepAliveCommandColumn()];
             return keepAliveCommandInCALVEFEN5X == KeepAliveCommandInCALVEFEN5X.Default ? KeepAliveCommands.STAT : KeepAliveCommands.NOOP;
         }
 
@@ -182,9 +182,9 @@ namespace OldDataImporter.Calvefen5XAndOlderDataImporter
             return GetTransferModeSettingsFromADataSet(transferModeDataSet);
         }
 
-        static TransferModes GetTransferMode(DataRow value)
+        static TransferModes GetTransferMode(DataRow row)
         {
-            TransferModeFlag transferModeInCALVEFEN5X = (TransferModeFlag)(int)value[AppConfig.LookupTransferModeColumn()];
+            TransferModeFlag transferModeInCALVEFEN5X = (TransferModeFlag)(int)row[AppConfig.LookupTransferModeColumn()];
             if (transferModeInCALVEFEN5X == TransferModeFlag.Binary)
                 return TransferModes.Binary;
             if (transferModeInCALVEFEN5X == TransferModeFlag.Pattern)
