@@ -13,8 +13,8 @@ namespace OldDataImporter.Properties
         public const string SecureKeyForFormat = "-";
 
         /// <summary>
-        /// What follows each byte of an encrypted 5.x proxy password.
+        /// What follows each byte of an encrypted 5.x proxy password: the same delimiter.
         /// </summary>
-        public const string SETTINGS_SPACE_DELIMITER = "-";
+        public const string SETTINGS_SPACE_DELIMITER = SecureKeyForFormat;
     }
 }
